@@ -12,6 +12,7 @@ public class NGUIManager : MonoBehaviour {
 
 
 	public bool DeleteAll;
+	private bool deathReported;
 
 	private static NGUIManager _instance = null;
 
@@ -65,7 +66,7 @@ public class NGUIManager : MonoBehaviour {
 
 	void StoreMenu()
 	{
-		Main.Instance.mainstate = Main.MainStates.SELECTION;
+		Main.Instance.mainstate = Main.MainStates.SETTINGS;
 		settingsMenu.SetActive(false);
 		road.SetActive(false);
 		mainMenu.SetActive(false);
@@ -80,7 +81,7 @@ public class NGUIManager : MonoBehaviour {
 
 	void StoreMenu2()
 	{
-		Main.Instance.mainstate = Main.MainStates.SELECTION;
+		Main.Instance.mainstate = Main.MainStates.SETTINGS;
 		settingsMenu.SetActive(false);
 		road.SetActive(false);
 		mainMenu.SetActive(false);
@@ -329,10 +330,9 @@ public class NGUIManager : MonoBehaviour {
 		}else{
 
 
-			SoundManager.Instance.Menu.volume = 0;
-
 			if (AdsAPI.Instance.VungleIsVideoAvailable())
 			{
+				SoundManager.Instance.Menu.volume = 0;
 				
 				   AdsAPI.Instance.VungleShowIncentiveVideo();
 
@@ -469,7 +469,7 @@ public class NGUIManager : MonoBehaviour {
 
 		Player.Instance.Coins =0;
 
-		if(Application.platform == RuntimePlatform.IPhonePlayer){
+		if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 
 					if(Main.Instance.singlePlayer != true ){
 						Debug.Log("GameOver_tryagain:Nextpeer");
@@ -694,6 +694,7 @@ public class NGUIManager : MonoBehaviour {
 			if(LevelManager.Instance.levelstate == LevelManager.LevelStates.GAME){
 				
 				gameScore_HUD.text = Player.Instance.Coins.ToString();
+				deathReported = false;
 				fuelBar.sliderValue = Player.Instance.CheckTime /30;
 
 				if(NextPeerManager.gameStart && Main.Instance.singlePlayer != true ){ 
@@ -715,8 +716,9 @@ public class NGUIManager : MonoBehaviour {
 			totalScore_gameover.text = Preferences.Instance.totalScore.ToString();
 			gameScore_gameover.text = Player.Instance.Coins.ToString();
 
-			if(NextPeerManager.gameStart ){
+			if(NextPeerManager.gameStart && !deathReported){
 				NextPeerManager.NextPeer_OnDeath(Player.Instance.Coins);
+				deathReported = true;
 			}
 
 		}

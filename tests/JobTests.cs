@@ -207,7 +207,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void GameOver_TryAgainStartsANewRun_OnIPhoneTournamentsRelaunch_MainMenuLeaves()
+	public void GameOver_TryAgainStartsANewRun_OnIPhoneAndAndroidTournamentsRelaunch_MainMenuLeaves()
 	{
 		var first = StartRun();
 		first.AddCoin();
@@ -226,6 +226,11 @@ public class JobTests
 		Tap("GameOver_TryAgain");
 		Assert.True(NextPeerManager.npStart);
 		Assert.Contains("Nextpeer.LaunchDashboard", Log);
+		Application.platform = RuntimePlatform.Android;
+		NextPeerManager.npStart = false;
+		Tap("GameOver_TryAgain");
+		Assert.True(NextPeerManager.npStart);
+		Assert.NotEqual(States.TUTORIAL, State);
 		Tap("GameOver_MainMenu");
 		Assert.Equal(States.MENU, State);
 		Shown(UI.mainMenu);
