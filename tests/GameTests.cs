@@ -2,13 +2,14 @@ using UnityEngine;
 using Xunit;
 using States = Main.MainStates;
 
-// One test a job of ../shared/JOBS.md, then the rules they rest on; each starts from a fresh scene
-// built as the example builds it and is played through NGUIManager's handlers, frames and events.
-public class JobTests
+// One test for each thing a player or a service can do, then the rules they rest on; each starts
+// from a fresh scene built as the example builds it and is played through NGUIManager's handlers,
+// frames and events.
+public class GameTests
 {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
 		Application.platform = RuntimePlatform.LinuxPlayer;
